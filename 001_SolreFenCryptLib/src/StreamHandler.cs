@@ -13,6 +13,8 @@ namespace SolreFen.CryptLib
 
 
 		private static FileStream fileoutstream;
+
+		private static CryptoStream outcryptstream;
 		
 		private static MemoryStream outMemorystream;
 
@@ -80,12 +82,18 @@ namespace SolreFen.CryptLib
 			
 			//Crée un flux en sortie vers le fichier passé en paramètre avec un service de cryptage 
 			CryptoStream cs = new CryptoStream(fileoutstream,descs.CreateEncryptor() , CryptoStreamMode.Write);
+			outcryptstream = cs;
 			
 			return cs; 
 		}
 
 		public static void closeOutStream()
 		{
+			// Closing the crypto stream writes its final block before the file is closed.
+			if(outcryptstream != null)
+			{
+				outcryptstream.Close();
+			}
 			if(fileoutstream != null)
 			{
 				fileoutstream.Close();

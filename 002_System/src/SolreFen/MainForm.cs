@@ -40,6 +40,9 @@ namespace SolreFen {
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			// Mono's default font is wider than the designer's, and autoscaling would widen the
+			// window past the size that -dim asks for.
+			this.AutoScaleMode = AutoScaleMode.None;
 			daControl.BeforeNavigate += new BrowserNavigateCancelEventHandler(daControl_BeforeNavigate);
 			daControl.TitleChanged += new BrowserTitleChangeEventHandler(daControl_TitleChanged);
 			daControl.StatusTextChanged += new BrowserStatusTextChangedEventHandler(daControl_StatusChanged);
@@ -90,11 +93,10 @@ namespace SolreFen {
 					} else {
 						doInitStatusLabel();
 
-						if (daStatusBarLink != null) {
-							// The browser is only resized here when a link is set; otherwise it
-							// keeps its designer size.
-							daControl.Size = new Size(this.ClientSize.Width, this.ClientSize.Height - statusBar1.Height);
+						// The browser fills the client area above the status bar.
+						daControl.Size = new Size(this.ClientSize.Width, this.ClientSize.Height - statusBar1.Height);
 
+						if (daStatusBarLink != null) {
 							statusBar1.PanelClick += new StatusBarPanelClickEventHandler(statusBar1_PanelClick);
 							statusBar1.Cursor = Cursors.Hand;
 						}
@@ -162,6 +164,7 @@ namespace SolreFen {
 						if (daPosX > Screen.PrimaryScreen.Bounds.Width) { daPosX = 0; }
 						if (daPosY > Screen.PrimaryScreen.Bounds.Height) { daPosY = 0; }
 
+						this.StartPosition = FormStartPosition.Manual;
 						this.Location = new Point(daPosX, daPosY);
 					} catch (Exception) {
 						// nothing to do...
@@ -216,7 +219,7 @@ namespace SolreFen {
 				// handle protocol
 				daErrorType = "proto";
 				
-				string cleanedLastArgument = lastArgument.Substring(8);
+				string cleanedLastArgument = lastArgument.Substring("solrefen://".Length);
 				char[] charSep = {'|'};
 
 				// split cleaned last argument...

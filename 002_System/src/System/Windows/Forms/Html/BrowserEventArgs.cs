@@ -19,6 +19,22 @@ namespace System.Windows.Forms.Html
 	}	
 
 	/// <summary>
+	/// Setting Cancel to true stops the navigation to Url.
+	/// </summary>
+	public class BrowserNavigateCancelEventArgs : CancelEventArgs
+	{
+		private string url;
+		public BrowserNavigateCancelEventArgs( string url, bool cancel ) : base( cancel )
+		{
+			this.url = url;
+		}
+		public string Url
+		{
+			get { return url; }
+		}
+	}
+
+	/// <summary>
 	/// Handlers may set TranslatedUrl to rewrite the address being navigated to; the original stays
 	/// readable through Url.
 	/// </summary>

@@ -11,6 +11,12 @@ namespace System.Windows.Forms.Html
 	/// </summary>
 	public delegate void BrowserCommandStateChangedEventHandler(object sender, CommandStateChangeEventArgs e);
 
+	public delegate void BrowserNavigateCancelEventHandler(object sender, BrowserNavigateCancelEventArgs e);
+	public delegate void BrowserTitleChangeEventHandler(object sender, TitleChangeEventArgs e);
+	public delegate void BrowserStatusTextChangedEventHandler(object sender, StatusChangeEventArgs e);
+	public delegate void BrowserTranslateUrlEventHandler(object sender, BrowserTranslateUrlEventArgs e);
+	public delegate void BrowserProgressChangedEventHandler(object sender, ProgressChangeEventArgs e);
+
 	/// <summary>
 	/// Enumeration: BrowserCommandStates
 	/// </summary>
