@@ -22,6 +22,8 @@ namespace BrowserEngine
 			ReadOnly = true;
 			BackColor = SystemColors.Window;
 			Dock = DockStyle.Fill;
+			// Mono's text box has no right-click menu of its own; a browser's has Copy and Select All.
+			ContextMenu = new ContextMenu(new MenuItem[] { new MenuItem("Copy", delegate { Copy(); }), new MenuItem("Select All", delegate { SelectAll(); }) });
 		}
 
 		// Gives the page's HTML; a page that cannot be loaded gives a page with the error's message.

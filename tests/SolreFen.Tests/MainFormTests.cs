@@ -81,9 +81,9 @@ namespace SolreFen.Tests
 			using (MainForm form = Run.Form("-scrollbars", "false", "-contextmenu", "true", page))
 			{
 				Assert.Equal(ScrollBars.Vertical, Run.View(plain).ScrollBars);
-				Assert.NotNull(Run.View(plain).ContextMenu);
+				Assert.Empty(Run.View(plain).ContextMenu.MenuItems);
 				Assert.Equal(ScrollBars.None, Run.View(form).ScrollBars);
-				Assert.Null(Run.View(form).ContextMenu);
+				Assert.NotEmpty(Run.View(form).ContextMenu.MenuItems);
 			}
 		}
 
