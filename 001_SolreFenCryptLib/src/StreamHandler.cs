@@ -37,14 +37,23 @@ namespace SolreFen.CryptLib
 			// Décryptage en utilisant ce flux.
 			long my = 0 ;
 			long end = CryptedIn.Length; 
-			while (my < end) 
-			{ 
-				byte[]  lu = new byte[100]; //Create a buffer
-				int ret = CryptedIn.Read(lu,0,100); 
-				cs.Write(lu, 0,ret); 
-				my += ret; 
-			} 
-			cs.FlushFinalBlock(); 
+			try
+			{
+				while (my < end) 
+				{ 
+					byte[]  lu = new byte[100]; //Create a buffer
+					int ret = CryptedIn.Read(lu,0,100); 
+					cs.Write(lu, 0,ret); 
+					my += ret; 
+				} 
+				cs.FlushFinalBlock(); 
+			}
+			catch
+			{
+				// A file that does not decrypt is released before the error goes on.
+				CryptedIn.Close();
+				throw;
+			}
 			
 			// Repositionne le pointeur de lecture
 			MemoryStreamOut.Seek(0, SeekOrigin.Begin);
@@ -58,7 +67,8 @@ namespace SolreFen.CryptLib
 			MemoryStreamOut.Close(); 
 			
 
-			return new MemoryStream(GetBytesFromString(crypt)) ; 
+			// The decrypted bytes as they are, so text in any encoding and binary data come back whole.
+			return new MemoryStream(MemoryStreamOut.ToArray()) ; 
 		}
 
 
@@ -72,7 +82,7 @@ namespace SolreFen.CryptLib
 			catch
 			{}
 			
-			fileoutstream = new FileStream(daFile, FileMode.OpenOrCreate, FileAccess.Write); 
+			fileoutstream = new FileStream(daFile, FileMode.Create, FileAccess.Write); 
 			
 			//Création du service de cryptage
 			DESCryptoServiceProvider descs = new DESCryptoServiceProvider(); 

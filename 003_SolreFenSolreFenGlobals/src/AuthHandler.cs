@@ -152,9 +152,16 @@ namespace SolreFen.SolreFenGlobals
 					accountFile = new FileStream(SuiteGlobals.AccFile, FileMode.Open, FileAccess.Read);
 					XmlTextReader accReader = new XmlTextReader(accountFile);
 					accReader.XmlResolver = null;
-					accountSet.ReadXml(accReader, XmlReadMode.Auto);
-					accReader.Close();
-					accountFile.Close();
+					try
+					{
+						accountSet.ReadXml(accReader, XmlReadMode.Auto);
+					}
+					finally
+					{
+						// A file that does not parse is released too.
+						accReader.Close();
+						accountFile.Close();
+					}
 				}
 				
 				return true;

@@ -83,8 +83,11 @@ namespace SolreFen.SolreFenGlobals
 						rk = rk.OpenSubKey("Software\\SolreFen", true);
 
 
-						// The empty name reads the key's default value.
-						installDir = rk.GetValue("").ToString();
+						// The empty name reads the key's default value; the key is closed even when
+						// that value is missing.
+						using (rk) {
+							installDir = rk.GetValue("").ToString();
+						}
 					}
 					catch { }
 

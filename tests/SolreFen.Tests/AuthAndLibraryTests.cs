@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading.Tasks;
 using SolreFen.CryptLib;
 using SolreFen.SolreFenGlobals;
@@ -13,7 +11,7 @@ namespace SolreFen.Tests
 	public class AuthAndLibraryTests
 	{
 		const string Accounts = "<accounts><account><name>mail</name><username>alice</username><password>s3cret</password></account>"
-			+ "<account><name>bank</name><username>bob</username><password>hunter2</password></account></accounts>";
+			+ "<account><name>bank</name><username>bob</username><password>hünter2</password></account></accounts>";
 
 		// Plain accounts.xml and a template; useEncryption in profile.xml picks which accounts file is read.
 		static void UserFiles(bool? useEncryption)
@@ -37,7 +35,7 @@ namespace SolreFen.Tests
 			File.Delete(Run.UserFile("accounts.xml"));
 			using (MainForm form = Run.Form("-authaccount", "bank", "-authtemplate", "login"))
 			{
-				Assert.Equal("User bob, password hunter2", Run.View(form).Text);
+				Assert.Equal("User bob, password hünter2", Run.View(form).Text);
 				Assert.Equal("Login", form.Text);
 			}
 		}
@@ -87,7 +85,7 @@ namespace SolreFen.Tests
 		[Fact]
 		public void EachWriterGivesAFileThatGetInputStreamReadsBack()
 		{
-			string text = "<accounts>some text, longer than one DES block</accounts>";
+			string text = "<accounts>some text, longer than one DES block, for zoë</accounts>";
 			string plain = Path.Combine(Run.Home, "plain.txt");
 			File.WriteAllText(plain, text);
 			StreamHandler.cryptFile(plain, Path.Combine(Run.Home, "1.iea"));
@@ -112,22 +110,8 @@ namespace SolreFen.Tests
 		[Fact]
 		public async Task VersionCheckReadsTheFirstLineServedOrGivesZero()
 		{
-			TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-			server.Start();
-			string proxy = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
-			Task<string> request = Task.Run(delegate
-			{
-				using (TcpClient client = server.AcceptTcpClient())
-				{
-					NetworkStream stream = client.GetStream();
-					string line = new StreamReader(stream).ReadLine();
-					byte[] body = Encoding.ASCII.GetBytes("  0.800 \nsecond line\n");
-					byte[] head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n");
-					stream.Write(head, 0, head.Length);
-					stream.Write(body, 0, body.Length);
-					return line;
-				}
-			});
+			string proxy;
+			Task<string> request = Run.Serve(out proxy, "  0.800 \nsecond line\n");
 			IWebProxy before = WebRequest.DefaultWebProxy;
 			try
 			{
@@ -136,13 +120,12 @@ namespace SolreFen.Tests
 				Assert.Equal("0.800", VersionCheck.getCurrentVersion());
 				Assert.Equal("GET " + SuiteGlobals.VersionUrl + " HTTP/1.1", await request);
 
-				server.Stop();
+				// The server has stopped.
 				Assert.Equal("0", VersionCheck.getCurrentVersion());
 			}
 			finally
 			{
 				WebRequest.DefaultWebProxy = before;
-				server.Stop();
 			}
 		}
 	}

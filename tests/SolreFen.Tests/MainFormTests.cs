@@ -21,6 +21,15 @@ namespace SolreFen.Tests
 				Assert.Equal("Done", Run.Bar(form).Panels[0].Text);
 				Assert.Equal("100%", Run.Bar(form).Panels[1].Text);
 			}
+
+			// A page under 100 bytes, served in two pieces, shows its progress on the way.
+			string url;
+			Run.Serve(out url, "<title>Tiny</title>", "Small page");
+			using (MainForm form = Run.Form(url))
+			{
+				Assert.Equal("Tiny", form.Text);
+				Assert.Equal("Small page", Run.View(form).Text);
+			}
 		}
 
 		[Fact]

@@ -827,7 +827,7 @@ namespace SolreFen {
 			}
 
 			// numeric calculated
-			statusBar1.Panels[1].Text = (pChanged / (pMax / 100)) + "%";
+			statusBar1.Panels[1].Text = (pChanged * 100L / pMax) + "%";
 		}
 		private void daControl_TranslateAccelerator(object sender, KeyEventArgs e) {
 			// Ctrl+N is swallowed so the browser cannot open a second window.
