@@ -31,8 +31,8 @@ namespace SolreFen.SolreFenGlobals
                 sRead = new StreamReader(resp.GetResponseStream());
                 // Only the first line of the response counts; an empty body makes ReadLine return
                 // null, Trim then throws, and the result is "0".
-                string tmv = sRead.ReadLine();
-                version = tmv.Trim();
+                string firstLine = sRead.ReadLine();
+                version = firstLine.Trim();
             }
             catch {
                 version = "0";

@@ -27,7 +27,7 @@ namespace SolreFen {
 		private HtmlControl daControl;
 		private System.Windows.Forms.StatusBar statusBar1;
 		private System.Windows.Forms.StatusBarPanel browserStatus;
-		private System.Windows.Forms.StatusBarPanel propertyChange;
+		private System.Windows.Forms.StatusBarPanel statusLabel;
 
 		/// <summary>
 		/// Required designer variable.
@@ -621,8 +621,8 @@ namespace SolreFen {
 
 				// show progress by default
 				daControl.ProgressChanged += new BrowserProgressChangedEventHandler(daControl_ProgressChanged);
-				statusBar1.Panels[1].Text = "";
-				propertyChange.ToolTipText = "Progress";
+				statusLabel.Text = "";
+				statusLabel.ToolTipText = "Progress";
 
 			} else {
 
@@ -630,13 +630,13 @@ namespace SolreFen {
 					case "$progress":
 						// show progress
 						daControl.ProgressChanged += new BrowserProgressChangedEventHandler(daControl_ProgressChanged);
-						statusBar1.Panels[1].Text = "";
-						propertyChange.ToolTipText = "Progress";
+						statusLabel.Text = "";
+						statusLabel.ToolTipText = "Progress";
 						break;
 
 					case "$username":
 						// show username
-						propertyChange.ToolTipText = "Username";
+						statusLabel.ToolTipText = "Username";
 						System.Security.Principal.WindowsIdentity winIdentity = System.Security.Principal.WindowsIdentity.GetCurrent();
 					
 						string fullUname = winIdentity.Name;
@@ -646,12 +646,12 @@ namespace SolreFen {
 						// shown whole because the index is -1.
 						string username = fullUname.Substring(seppos+1);
 					
-						statusBar1.Panels[1].Text = username;
+						statusLabel.Text = username;
 						break;
 
 					default:
 						// show static content
-						statusBar1.Panels[1].Text = daStatusLabelContent;
+						statusLabel.Text = daStatusLabelContent;
 						break;
 				}
 			}
@@ -779,7 +779,7 @@ namespace SolreFen {
 		* Events
 		*/
 		private void daControl_BeforeNavigate(object sender, BrowserNavigateCancelEventArgs e) {
-			statusBar1.Panels[0].Text = "Please Wait";
+			browserStatus.Text = "Please Wait";
 		}
 		private void daControl_TitleChanged(object sender, TitleChangeEventArgs e) {
 			// change title
@@ -802,14 +802,14 @@ namespace SolreFen {
 			if (status.StartsWith("Bild"))		{ return; }
 			if (status.StartsWith("(Noch"))		{ return; }
 
-			statusBar1.Panels[0].Text = status;
+			browserStatus.Text = status;
 		}
 		private void daControl_ProgressChanged(object sender, ProgressChangeEventArgs e) {
 
 			int pChanged = e.Progress;
 			// A progress of -1 marks a finished download and is shown as complete.
 			if (pChanged == -1) {
-				statusBar1.Panels[1].Text = "100%";
+				statusLabel.Text = "100%";
 				return;
 			}
 
@@ -817,17 +817,17 @@ namespace SolreFen {
 			// A zero maximum is treated as done, which also keeps the division below from running
 			// with a zero divisor.
 			if (pMax == 0) {
-				statusBar1.Panels[1].Text = "Done.";
+				statusLabel.Text = "Done.";
 				return;
 			}
 
 			if (pChanged >= pMax) {
-				statusBar1.Panels[1].Text = "100%";
+				statusLabel.Text = "100%";
 				return;
 			}
 
 			// numeric calculated
-			statusBar1.Panels[1].Text = (pChanged * 100L / pMax) + "%";
+			statusLabel.Text = (pChanged * 100L / pMax) + "%";
 		}
 		private void daControl_TranslateAccelerator(object sender, KeyEventArgs e) {
 			// Ctrl+N is swallowed so the browser cannot open a second window.
@@ -900,10 +900,10 @@ namespace SolreFen {
 			this.daControl = new System.Windows.Forms.Html.HtmlControl();
 			this.statusBar1 = new System.Windows.Forms.StatusBar();
 			this.browserStatus = new System.Windows.Forms.StatusBarPanel();
-			this.propertyChange = new System.Windows.Forms.StatusBarPanel();
+			this.statusLabel = new System.Windows.Forms.StatusBarPanel();
 			((System.ComponentModel.ISupportInitialize)(this.daControl)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.browserStatus)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.propertyChange)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.statusLabel)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// daControl
@@ -936,7 +936,7 @@ namespace SolreFen {
 			this.statusBar1.Name = "statusBar1";
 			this.statusBar1.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
 																						  this.browserStatus,
-																						  this.propertyChange});
+																						  this.statusLabel});
 			this.statusBar1.ShowPanels = true;
 			this.statusBar1.Size = new System.Drawing.Size(394, 24);
 			this.statusBar1.TabIndex = 3;
@@ -948,11 +948,11 @@ namespace SolreFen {
 			this.browserStatus.ToolTipText = "Browser Status";
 			this.browserStatus.Width = 238;
 			// 
-			// propertyChange
+			// statusLabel
 			// 
-			this.propertyChange.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.None;
-			this.propertyChange.ToolTipText = "Status Label";
-			this.propertyChange.Width = 140;
+			this.statusLabel.BorderStyle = System.Windows.Forms.StatusBarPanelBorderStyle.None;
+			this.statusLabel.ToolTipText = "Status Label";
+			this.statusLabel.Width = 140;
 			// 
 			// MainForm
 			// 
@@ -966,7 +966,7 @@ namespace SolreFen {
 			this.Text = "SolreFen";
 			((System.ComponentModel.ISupportInitialize)(this.daControl)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.browserStatus)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.propertyChange)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.statusLabel)).EndInit();
 			this.ResumeLayout(false);
 
 		}

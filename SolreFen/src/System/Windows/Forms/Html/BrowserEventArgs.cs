@@ -157,9 +157,9 @@ namespace System.Windows.Forms.Html
 		/// Screen position at which the context menu would appear.
 		/// </summary>
 		private Point location;
-		public BrowserContextMenuCancelEventArgs( Point loaction, bool cancel ) : base( cancel )
+		public BrowserContextMenuCancelEventArgs( Point location, bool cancel ) : base( cancel )
 		{
-			this.location = loaction;
+			this.location = location;
 		}
 
 
