@@ -42,7 +42,7 @@ namespace SolreFen.CryptLib
 				while (my < end) 
 				{ 
 					byte[]  lu = new byte[100]; //Create a buffer
-					int ret = CryptedIn.Read(lu,0,100); 
+					int ret = CryptedIn.Read(lu,0,lu.Length); 
 					cs.Write(lu, 0,ret); 
 					my += ret; 
 				} 
@@ -112,13 +112,9 @@ namespace SolreFen.CryptLib
 		
 		public static void cryptFile(string sourcefile, string filename)
 		{
-			  FileStream fileReadStream;
-
-			   CryptoStream cs;
-               			
-			   fileReadStream = new FileStream(sourcefile, FileMode.Open, FileAccess.Read); 
+			   FileStream fileReadStream = new FileStream(sourcefile, FileMode.Open, FileAccess.Read); 
 			   
-			   cs = (CryptoStream)getOutputStream(filename);			
+			   CryptoStream cs = getOutputStream(filename);			
 			   
 			   // Copie du fichier
 			   long my = 0 ;
@@ -126,7 +122,7 @@ namespace SolreFen.CryptLib
 			   while (my < end) 
 			   { 
 				   byte[]  lu = new byte[100]; //Create a buffer
-				   int ret = fileReadStream.Read(lu,0,100); 
+				   int ret = fileReadStream.Read(lu,0,lu.Length); 
 				   cs.Write(lu, 0,ret); 
 				   my += ret; 
 			   } 
@@ -152,7 +148,7 @@ namespace SolreFen.CryptLib
 			{
 				outMemorystream.Seek(0, SeekOrigin.Begin); 
 	
-				CryptoStream cs = (CryptoStream)getOutputStream(filename);				
+				CryptoStream cs = getOutputStream(filename);				
 			   			
 			
 				long my = 0 ;
@@ -160,7 +156,7 @@ namespace SolreFen.CryptLib
 				while (my < end) 
 				{ 
 					byte[]  lu = new byte[100]; //Create a buffer
-					int ret = outMemorystream.Read(lu,0,100); 
+					int ret = outMemorystream.Read(lu,0,lu.Length); 
 					cs.Write(lu, 0,ret); 
 					my += ret; 
 				} 

@@ -148,8 +148,7 @@ namespace SolreFen.SolreFenGlobals
 				}
 				else
 				{
-					FileStream accountFile;
-					accountFile = new FileStream(SuiteGlobals.AccFile, FileMode.Open, FileAccess.Read);
+					FileStream accountFile = new FileStream(SuiteGlobals.AccFile, FileMode.Open, FileAccess.Read);
 					XmlTextReader accReader = new XmlTextReader(accountFile);
 					accReader.XmlResolver = null;
 					try

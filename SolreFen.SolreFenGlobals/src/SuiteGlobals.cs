@@ -76,11 +76,10 @@ namespace SolreFen.SolreFenGlobals
 			get {
 				if (installDir == null) {
 					try {
-						RegistryKey rk = Registry.CurrentUser;
-						// If the key is missing, OpenSubKey gives null and the next line throws;
+						// If the key is missing, OpenSubKey gives null and GetValue below throws;
 						// the empty catch then leaves installDir null, so the lookup is tried
 						// again on each read.
-						rk = rk.OpenSubKey("Software\\SolreFen", true);
+						RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\SolreFen", true);
 
 
 						// The empty name reads the key's default value; the key is closed even when
@@ -100,11 +99,8 @@ namespace SolreFen.SolreFenGlobals
 		{
 			get {
 				if (baseDir == null) {
-					Type SpecialFolderType = typeof(Environment.SpecialFolder);
-					Environment.SpecialFolder e = (Environment.SpecialFolder)Enum.Parse(SpecialFolderType, "ApplicationData");
-
 					// The result ends with a backslash, so file names are joined onto it directly.
-					baseDir = Environment.GetFolderPath(e) + "\\SolreFen\\";	
+					baseDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\SolreFen\\";	
 				}
 				return baseDir;
 			}

@@ -223,8 +223,7 @@ namespace SolreFen {
 				char[] charSep = {'|'};
 
 				// split cleaned last argument...
-				string[] splitResult = null;
-				splitResult = cleanedLastArgument.Split(charSep);
+				string[] splitResult = cleanedLastArgument.Split(charSep);
 				string theOptions = null;
 
 				// "URL" gives one part, "|URL|" gives three and "|Options|URL|" gives four, since
@@ -443,7 +442,7 @@ namespace SolreFen {
 							// The value is read as a whole percent and scaled to the 0..1 range of
 							// Form.Opacity, so "75" gives 0.75.
 							double dFrameOp = Convert.ToInt32(daFrameOpacity);
-							doubleFrameOpacity = Convert.ToDouble(dFrameOp / 100);
+							doubleFrameOpacity = dFrameOp / 100;
 						} catch (Exception) {
 							daErrorType = "plain";
 							doPrintError("Opacity Error.");
@@ -490,13 +489,12 @@ namespace SolreFen {
 			// open requested file
 			FileInfo theFile = new FileInfo(daIecFile);
 			ArrayList optionsList = new ArrayList();
-			StreamReader theReader;
 
 			// exists file?
 			if (theFile.Exists) {
 				try {
 					// open a file
-					theReader = theFile.OpenText();
+					StreamReader theReader = theFile.OpenText();
 				
 					// parse the file
 					string theString;
@@ -545,8 +543,7 @@ namespace SolreFen {
 			// build array
 			char[] charSep = {';'};
 
-			string[] splitString = null;
-			splitString = theOptions.Split(charSep);
+			string[] splitString = theOptions.Split(charSep);
 						
 			ArrayList argList = new ArrayList();
 							
@@ -836,7 +833,6 @@ namespace SolreFen {
 			}
 		}
 		private void daControl_TranslateUrl(object sender, BrowserTranslateUrlEventArgs e) {
-			string daUrl = e.Url;
 		}
 
 		private void statusBar1_PanelClick(object sender, StatusBarPanelClickEventArgs e) {
