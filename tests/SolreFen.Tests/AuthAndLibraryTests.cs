@@ -120,7 +120,7 @@ namespace SolreFen.Tests
 				Assert.Equal("0.800", VersionCheck.getCurrentVersion());
 				Assert.Equal("GET " + SuiteGlobals.VersionUrl + " HTTP/1.1", await request);
 
-				// The server has stopped.
+				// Serve answers one request only, so now nothing answers.
 				Assert.Equal("0", VersionCheck.getCurrentVersion());
 			}
 			finally
